@@ -41,6 +41,7 @@ public class EnterSceneCommand : Controller
 
                     RegisterView(GameObject.FindGameObjectWithTag("Spawner").GetComponent<Spawner>());
                     RegisterView(GameObject.FindGameObjectWithTag("ItemManager").GetComponent<ItemManager>());
+                    Game.Instance.ChangeState(GameState.Null);
 
                     break;
                 }

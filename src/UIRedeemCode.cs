@@ -1,4 +1,3 @@
-using FrameWork.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

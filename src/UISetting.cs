@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FrameWork;
-using FrameWork.MarsAttribute;
-using FrameWork.EventSystems;
 
 public class UISetting : View {
 
