@@ -83,8 +83,8 @@ public static class MVC
 	public static T GetView<T>() where T : View
 	{
 		foreach (View view in Views.Values)
-		{
-		}
+			if (view is T)
+				return view as T;
 
 		return null;
 	}

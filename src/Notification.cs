@@ -81,7 +81,7 @@ public class Notification : View
 
     public void OnClickAddBlock()
     {
-
+        Singleton<Utilities>.Instance.AddGameObject("E_SpawnBlock", new SpawnItemArgs { BlockID = 0 });
     }
 
     public void OnClickRestart()

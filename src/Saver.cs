@@ -10,12 +10,9 @@ using UnityEngine;
 public static class Saver
 {
 
-    /// <summary>
-    /// Always reports 0 and SetProgress stores nothing, so no progress value survives a restart.
-    /// </summary>
-    public static int GetProgress() { return 0; }
+    public static int GetProgress() { return PlayerPrefs.GetInt("S_GameProgress", 0); }
 
-    public static void SetProgress(int index) { }
+    public static void SetProgress(int index) { PlayerPrefs.SetInt("S_GameProgress", index); }
 
     public static int GetStartScore() { return PlayerPrefs.GetInt("StartScore", 0); }
     public static void SetStartScore(int num) { PlayerPrefs.SetInt("StartScore", num); }

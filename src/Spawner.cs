@@ -53,12 +53,14 @@ public class Spawner : View
     {
         AttentionEvents.Remove("E_SpawnTarget");
         AttentionEvents.Remove("E_SpawnCoin");
+        AttentionEvents.Remove("E_SpawnBlock");
     }
 
     public override void RegisterEvents()
     {
         AttentionEvents.Add("E_SpawnTarget");
         AttentionEvents.Add("E_SpawnCoin");
+        AttentionEvents.Add("E_SpawnBlock");
     }
 
     public override void HandleEvent(string eventName, object data)
@@ -78,6 +80,13 @@ public class Spawner : View
                 {
                     SpawnItemArgs args = (SpawnItemArgs)data;
                     SpawnCoin(args.Name, args.Parent, args.Position, args.PositionMoveTo);
+                    break;
+                }
+
+            case "E_SpawnBlock":
+                {
+                    SpawnItemArgs args = (SpawnItemArgs)data;
+                    SpawnBlock(args.BlockID, args.Parent);
                     break;
                 }
         }

@@ -24,6 +24,11 @@ public class Timer : Singleton<Timer>
 
     int  isTime;
 
+    /// <summary>
+    /// The time server that GetRegisterNetworkTime reads.
+    /// </summary>
+    public string timeServerUrl = "http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
+
     public long GameTime
     {
         get
@@ -92,7 +97,7 @@ public class Timer : Singleton<Timer>
 
     public long GetRegisterNetworkTime()
     {
-        string webString = GetWebClient("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2");
+        string webString = GetWebClient(timeServerUrl);
         string[] s_sp = webString.Split('=');
         // Takes ten characters after the first '='. Throws if the reply has no '=' or is too
         // short.
