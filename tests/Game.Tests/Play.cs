@@ -46,6 +46,19 @@ public abstract class Play : IDisposable
     protected static GameModel Model => MVC.GetModel<GameModel>();
     protected bool Logged(string text) => Engine.Log.Any(l => l.Contains(text));
 
+    /// <summary>The floating tips now on screen: their text, or the count they show.</summary>
+    protected static string[] Tips() =>
+        GameHost.Find("UI").transform.Cast<Transform>().Where(t => t.name == "tipsAnim(Clone)")
+            .Select(t => t.Find("txt_tipsInfo").GetComponent<Text>().text is string info && info != "" ? info : t.Find("txt_renCount").GetComponent<Text>().text)
+            .ToArray();
+
+    /// <summary>A first jump that misses, which brings the end screen.</summary>
+    protected void EndScreen()
+    {
+        TapAway();
+        Host.Wait(2);
+    }
+
     protected static Transform[] Platforms() =>
         GameObject.FindGameObjectWithTag("ItemManager").transform.Cast<Transform>()
             .Where(t => t.gameObject.activeSelf && t.GetComponent<Target>() != null).ToArray();
