@@ -150,6 +150,8 @@ public class GameHost
         }
         GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
         if (camera != null) Engine.Print("Camera " + camera.transform.position);
+        foreach (GameObject root in Engine.Roots)
+            if (root.activeSelf && root.GetComponent<Item>() != null) Engine.Print(root.name + " " + root.transform.position);
         GameObject items = GameObject.FindGameObjectWithTag("ItemManager");
         if (items == null) return;
         foreach (Transform t in items.transform)
