@@ -20,6 +20,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
         static List<Action> s_nextFrame = new List<Action>();
         static int s_pendingScene = -1;
+        static readonly HashSet<string> s_seenErrors = new HashSet<string>();
         static float s_fixedAccumulator;
         static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -39,7 +40,7 @@ namespace UnityEngine
             foreach (GameObject go in Roots.ToList()) DestroyNow(go);
             Roots.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyLater.Clear(); s_destroyQueue.Clear();
             s_contacts.Clear(); s_nextFrame.Clear(); s_pendingScene = -1; s_fixedAccumulator = 0; s_building = 0;
-            Log.Clear(); QuitRequested = false; ActiveScene = 0;
+            Log.Clear(); s_seenErrors.Clear(); QuitRequested = false; ActiveScene = 0;
             Resources.Prefabs.Clear(); Resources.Cache.Clear();
             Time.Reset(); Input.Clear(); Platform.Reset();
             PlayerPrefs.Open(playerPrefsPath ?? Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "PlayerPrefs.txt");
@@ -169,8 +170,10 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Printed once each, as the console's Collapse shows a repeated error.</summary>
         internal static void LogException(Exception e)
         {
+            if (!s_seenErrors.Add(e.GetType().Name + e.Message + e.StackTrace)) return;
             Print(e.GetType().Name + ": " + e.Message);
             foreach (string line in (e.StackTrace ?? "").Split('\n').Take(6)) Print("  " + line.Trim());
         }
@@ -242,7 +245,7 @@ namespace UnityEngine
                 go.m_destroyed = true;
             }
             else if (obj is Transform tr) DestroyNow(tr.gameObject);
-            else if (obj is Component c) { DestroyComponent(c); c.gameObject.m_components.Remove(c); }
+            else if (obj is Component c) { DestroyComponent(c); c.m_go.m_components.Remove(c); }
             else obj.m_destroyed = true;
         }
 

@@ -75,7 +75,7 @@ namespace UnityEngine
                 if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
-        public Transform transform => m_transform;
+        public Transform transform => m_destroyed ? throw new MissingReferenceException(this) : m_transform;
         public GameObject gameObject => this;
         public bool activeSelf => m_activeSelf;
         public bool activeInHierarchy => m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy);
@@ -139,8 +139,8 @@ namespace UnityEngine
     public class Component : Object
     {
         [NonSerialized] internal GameObject m_go;
-        public GameObject gameObject => m_go;
-        public Transform transform => m_go.m_transform;
+        public GameObject gameObject => m_destroyed ? throw new MissingReferenceException(this) : m_go;
+        public Transform transform => m_destroyed ? throw new MissingReferenceException(this) : m_go.m_transform;
         public string tag { get => m_go.tag; set => m_go.tag = value; }
         public override string name { get => m_go.name; set => m_go.name = value; }
         public bool CompareTag(string t) => m_go.tag == t;
@@ -186,6 +186,13 @@ namespace UnityEngine
     }
 
     public enum Space { World, Self }
+
+    /// <summary>Thrown, as in Unity, when a destroyed object's engine side is used.</summary>
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(Object o)
+            : base("The object of type '" + o.GetType().Name + "' has been destroyed but you are still trying to access it.") { }
+    }
 
     public class Transform : Component, IEnumerable
     {

@@ -65,6 +65,14 @@ public class MenuTests : Play
         Host.Wait(1);
         Do("call UI Notification.OnClickSign");
         Assert.False(Shown("Sign/btn_Sign1"));
+        // The next daily reset opens the next day's slot.
+        Saver.SetUpdateTime((Game.Instance.Timer.GameTime + 2).ToString());
+        Game.Instance.Timer.Init();
+        Host.Wait(3);
+        Do("call UI Notification.OnClickSign");
+        Host.Wait(1);
+        Do("call UI Notification.OnClickSign");
+        Assert.True(Shown("Sign/btn_Sign1"));
     }
 
     [Fact]
