@@ -9,8 +9,8 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Unset, Linear, OutQuad, InBack, OutBack }
+    public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
 
     public class Tween
@@ -92,17 +92,8 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1) / 2;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (-2 * t + 2) * (-2 * t + 2) / 2;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 3) / 2;
                 case Ease.InBack: return (s + 1) * t * t * t - s * t * t;
                 case Ease.OutBack: return 1 + (s + 1) * (float)Math.Pow(t - 1, 3) + s * (float)Math.Pow(t - 1, 2);
-                case Ease.InOutBack: return t < 0.5f ? 2 * t * t * ((s * 1.525f + 1) * 2 * t - s * 1.525f) : 1 + 2 * (t - 1) * (t - 1) * ((s * 1.525f + 1) * 2 * (t - 1) + s * 1.525f);
                 default: return 1 - (1 - t) * (1 - t);
             }
         }

@@ -291,7 +291,7 @@ namespace UnityEngine
             BuildingPrefab = false;
             var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
             BuildingPrefab = prefab;
-            go.tag = src.tag; go.layer = src.layer; go.m_activeSelf = src.m_activeSelf;
+            go.tag = src.tag; go.m_activeSelf = src.m_activeSelf;
             if (parent != null) go.transform.SetParent(parent, false);
             map[src] = go;
             map[src.transform] = go.transform;
@@ -404,9 +404,6 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            s_invokes.Any(i => i.owner == owner && i.method == method);
 
         static void RunInvokes()
         {

@@ -44,12 +44,10 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static int touchCount => 0;
         public static bool anyKey => s_held.Any(b => b) || s_keys.Count > 0;
-        public static bool anyKeyDown => s_down.Any(b => b) || s_keys.Count > 0;
         public static bool GetMouseButtonDown(int button) => s_down[button];
         public static bool GetMouseButton(int button) => s_held[button];
         public static bool GetMouseButtonUp(int button) => s_up[button];
         public static bool GetKeyDown(KeyCode key) => s_keys.Contains(key);
-        public static bool GetKey(KeyCode key) => s_keys.Contains(key);
 
         public static void PressMouse(Vector3 at) { mousePosition = at; s_down[0] = true; s_held[0] = true; }
         public static void HoldMouse(Vector3 at) { mousePosition = at; s_held[0] = true; }
@@ -79,9 +77,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
         public static int targetFrameRate;
         public static string version = "1.0";
-        public static bool isPlaying => true;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/');
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
         public static void Quit() { Engine.Print("[app] Quit"); Engine.QuitRequested = true; }
     }
 
@@ -122,13 +118,10 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => s_values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static float GetFloat(string key, float defaultValue = 0) => s_values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         public static string GetString(string key, string defaultValue = "") => s_values.TryGetValue(key, out string v) ? v : defaultValue;
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => s_values.ContainsKey(key);
         public static void DeleteKey(string key) { s_values.Remove(key); Save(); }
-        public static void DeleteAll() { s_values.Clear(); Save(); }
         public static void Save() => File.WriteAllLines(FilePath, s_values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)), Encoding.UTF8);
     }
 
@@ -211,9 +204,8 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+            new Sprite { texture = texture, rect = rect, name = texture?.name };
     }
 
     public class AudioClip : Object
@@ -226,10 +218,8 @@ namespace UnityEngine
         readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
         public Material() { name = "Default-Material"; }
         public Material(Material source) { if (source != null) { name = source.name; foreach (var p in source.m_colors) m_colors[p.Key] = p.Value; } }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetColor(string property, Color c) => m_colors[property] = c;
         public Color GetColor(string property) => m_colors.TryGetValue(property, out Color c) ? c : Color.white;
-        public bool HasProperty(string property) => m_colors.ContainsKey(property);
     }
 
     public class Renderer : Component
@@ -245,31 +235,22 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class ParticleSystem : Component
     {
         public float startSize = 1;
-        public void Play() { }
-        public void Stop() { }
     }
 
     public class Animation : Behaviour
     {
-        public bool Play() => true;
     }
 
     public class Rigidbody : Component
     {
-        public bool isKinematic = true;
-        public bool useGravity;
-        public Vector3 velocity;
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
         public Rigidbody attachedRigidbody
         {
             get
@@ -303,19 +284,14 @@ namespace UnityEngine
     /// <summary>The phone's speaker: it prints what it plays and at which volume.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool mute;
         public bool playOnAwake;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; if (clip != null) Engine.Print($"[audio] play {clip.name}{(loop ? " (loop)" : "")} at volume {volume}"); }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip c, float volumeScale = 1) { if (c != null) Engine.Print($"[audio] play {c.name} at volume {volume * volumeScale}"); }
     }
 
     /// <summary>Fetches file:// and http:// URLs in the background; a coroutine may yield it.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly Task<byte[]> m_task;
         public string url { get; }
@@ -326,11 +302,9 @@ namespace UnityEngine
                 : Task.Run(async () => { using var client = new HttpClient(); return await client.GetByteArrayAsync(url); });
         }
         public bool isDone => m_task.IsCompleted;
-        public string error => m_task.IsFaulted ? m_task.Exception.InnerException.Message : null;
         public byte[] bytes => m_task.IsCompletedSuccessfully ? m_task.Result : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
         public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

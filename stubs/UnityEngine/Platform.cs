@@ -8,11 +8,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public void Call(string methodName, params object[] args) => Platform.Call(methodName, args);
         public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject();
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
