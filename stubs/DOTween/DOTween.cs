@@ -107,9 +107,8 @@ namespace DG.Tweening
         }
 
         /// <summary>Stops the target's tweens where they are.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
-            if (complete) Complete(targetOrId);
             return s_tweens.RemoveAll(t => ReferenceEquals(t.target, targetOrId));
         }
     }
@@ -151,7 +150,6 @@ namespace DG.Tweening
         public static Tweener DOColor(this Material target, Color endValue, string property, float duration) =>
             DOTween.To(target, () => target.GetColor(property), c => target.SetColor(property, c), endValue, duration, Color.Lerp);
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOKill(this Material target, bool complete = false) => DOTween.Kill(target, complete);
+        public static int DOKill(this Component target) => DOTween.Kill(target);
     }
 }
