@@ -74,6 +74,7 @@ public class GameHost
                 case "call": Call(Need(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); Frame(); break;
                 case "type":
                     InputField field = Need(w[1]).GetComponent<InputField>();
+                    if (!field.isActiveAndEnabled || !field.interactable) { Engine.Print("[host] " + w[1] + " is not typable now"); Frame(); break; }
                     field.ActivateInputField();
                     field.text = string.Join(" ", w.Skip(2));
                     Frame();

@@ -65,6 +65,7 @@ public static class Scenes
         });
         Wire(canvas);
         foreach (GameObject plane in new[] { canvas.energyAnimation, canvas.energyPlane, canvas.shareAwardTipsPlane, canvas.lostPlane }) plane.SetActive(false);
+        foreach (Text text in new[] { canvas.txt_energyInfo, canvas.txt_energyTime }) text.transform.SetParent(canvas.energyPlane.transform, false);
 
         var start = Panel(ui, "Start", typeof(UIStart), true);
         Wire(start.GetComponent<UIStart>());
@@ -122,7 +123,8 @@ public static class Scenes
         Wire(Panel(ui, "Setting", typeof(UISetting), false).GetComponent<UISetting>());
         Wire(Panel(ui, "RedeemCode", typeof(UIRedeemCode), false).GetComponent<UIRedeemCode>());
         var comment = Panel(ui, "GoodComment", typeof(UIGoodComment), false).GetComponent<UIGoodComment>();
-        comment.tog_types = Many<Toggle>(comment.gameObject, "tog_type", 5).Select(t => t.gameObject).ToArray();
+        var stars = comment.gameObject.AddComponent<ToggleGroup>();
+        comment.tog_types = Many<Toggle>(comment.gameObject, "tog_type", 5).Select(t => { t.group = stars; return t.gameObject; }).ToArray();
         Panel(ui, "Rank", typeof(UIRank), false);
 
         // The world: the ball, the camera with the deadline behind its view, background, platforms.

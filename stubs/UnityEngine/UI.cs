@@ -71,11 +71,33 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool m_IsOn;
-        /// <summary>Setting it fires onValueChanged when the value changes.</summary>
+        ToggleGroup m_Group;
+        /// <summary>Setting it fires onValueChanged when the value changes; turning on turns the rest of its group off.</summary>
         public bool isOn
         {
             get => m_IsOn;
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                if (value && m_Group != null) m_Group.NotifyToggleOn(this);
+                onValueChanged.Invoke(value);
+            }
+        }
+        public ToggleGroup group
+        {
+            get => m_Group;
+            set { m_Group?.m_Toggles.Remove(this); m_Group = value; m_Group?.m_Toggles.Add(this); }
+        }
+    }
+
+    /// <summary>Toggles of which only one is on at a time.</summary>
+    public class ToggleGroup : Behaviour
+    {
+        internal readonly List<Toggle> m_Toggles = new List<Toggle>();
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle t in m_Toggles.ToArray()) if (t != toggle) t.isOn = false;
         }
     }
 

@@ -119,7 +119,10 @@ public class MenuTests : Play
         Host.Wait(1.5f);
         Assert.Equal(50, Saver.GetCoin());
         Assert.True(Saver.GetDoubleCoinOpen());
-        Assert.Equal("持续时间增加30分钟", Text("txt_energyInfo"));
+        Assert.Equal("持续时间增加30分钟", Text("energyPlane/txt_energyInfo"));
+        Assert.StartsWith("00:29:5", Text("energyPlane/txt_energyTime"));
+        Do("call UI UICanvas.OnClickSure");
+        Assert.False(Shown("energyPlane/txt_energyTime"));
         Do("call UI/Shop UIShop.OnClickBuy 4");
         Assert.Contains("钻石不足", Tips());
         Assert.Equal(50, Saver.GetCoin());
@@ -186,6 +189,9 @@ public class MenuTests : Play
         Do("type UI/RedeemCode/input COINS1200", "call UI/RedeemCode UIRedeemCode.OnClickOk");
         Assert.Contains("请不要重复输入", Tips());
         Assert.Equal(1200, Model.Coin);
+        Do("call UI Notification.OnClickRedeemCode", "type UI/RedeemCode/input COINS3960");
+        Assert.True(Logged("[host] UI/RedeemCode/input is not typable now"));
+        Assert.Equal("COINS1200", Ui("RedeemCode/input").GetComponent<InputField>().text);
     }
 
     [Fact]
@@ -194,7 +200,9 @@ public class MenuTests : Play
         Boot();
         Do("call UI Notification.OnClickGoodComment");
         Assert.True(Ui("GoodComment/tog_type4").GetComponent<Toggle>().isOn);
-        Do("toggle UI/GoodComment/tog_type2", "call UI/GoodComment UIGoodComment.OnClickOk");
+        Do("toggle UI/GoodComment/tog_type2");
+        Assert.False(Ui("GoodComment/tog_type4").GetComponent<Toggle>().isOn);
+        Do("call UI/GoodComment UIGoodComment.OnClickOk");
         Assert.Contains("感谢您的反馈，我们会更加努力做得更好", Tips());
         Assert.False(Logged("GotoMarket"));
         Assert.True(Saver.GetIsComment());

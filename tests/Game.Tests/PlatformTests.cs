@@ -106,21 +106,21 @@ public class PlatformTests : Play
         Host.Wait(2);
         Assert.Equal(4560, Model.Coin);
         Assert.True(Saver.GetDoubleCoinOpen());
-        Assert.InRange(long.Parse(Saver.GetDoubleCoinTime()) - Game.Instance.Timer.GameTime, 3600 - 2, 3600 + 2);
+        Assert.InRange(long.Parse(Saver.GetDoubleCoinTime()) - Game.Instance.Timer.GameTime, 3600 - 5, 3600);
     }
 
     [Fact]
     public void FiveStarsOpenTheMarketAndGrantAnHourOfDoubleCoins()
     {
         Boot();
-        Do("call UI Notification.OnClickGoodComment", "call UI/GoodComment UIGoodComment.OnClickOk");
+        Do("call UI Notification.OnClickGoodComment", "toggle UI/GoodComment/tog_type2", "toggle UI/GoodComment/tog_type4", "call UI/GoodComment UIGoodComment.OnClickOk");
         Host.Wait(2);
         Assert.True(Logged("[platform] GotoMarket"));
         Assert.False(Shown("GoodComment"));
         Assert.True(Saver.GetIsComment());
         Assert.True(Saver.GetDoubleCoinOpen());
-        Assert.InRange(long.Parse(Saver.GetDoubleCoinTime()) - Game.Instance.Timer.GameTime, 3600 - 2, 3600 + 2);
-        Assert.Equal("持续时间增加60分钟", Text("txt_energyInfo"));
+        Assert.InRange(long.Parse(Saver.GetDoubleCoinTime()) - Game.Instance.Timer.GameTime, 3600 - 5, 3600);
+        Assert.Equal("持续时间增加60分钟", Text("energyPlane/txt_energyInfo"));
     }
 
     [Fact]
