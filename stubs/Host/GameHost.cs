@@ -67,18 +67,19 @@ public class GameHost
                 case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Frame(); break;
                 case "click":
                     Button button = Need(w[1]).GetComponent<Button>();
-                    if (!button.isActiveAndEnabled || !button.interactable) Engine.Print("[host] " + w[1] + " is not clickable now");
-                    else button.onClick.Invoke();
+                    if (Usable(button, w[1], "clickable")) button.onClick.Invoke();
                     Frame();
                     break;
                 case "call": Call(Need(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); Frame(); break;
                 case "type":
                     InputField field = Need(w[1]).GetComponent<InputField>();
-                    if (!field.isActiveAndEnabled || !field.interactable) { Engine.Print("[host] " + w[1] + " is not typable now"); Frame(); break; }
-                    field.ActivateInputField();
-                    field.text = string.Join(" ", w.Skip(2));
-                    Frame();
-                    field.DeactivateInputField();
+                    if (Usable(field, w[1], "typable"))
+                    {
+                        field.ActivateInputField();
+                        field.text = string.Join(" ", w.Skip(2));
+                        Frame();
+                        field.DeactivateInputField();
+                    }
                     Frame();
                     break;
                 case "toggle": Need(w[1]).GetComponent<Toggle>().isOn = true; Frame(); break;
@@ -100,6 +101,14 @@ public class GameHost
             Engine.Print("[host] " + e.Message);
         }
         return !Engine.QuitRequested;
+    }
+
+    /// <summary>Whether a player can use the widget now; says so when not.</summary>
+    static bool Usable(Selectable widget, string path, string verb)
+    {
+        if (widget.isActiveAndEnabled && widget.interactable) return true;
+        Engine.Print("[host] " + path + " is not " + verb + " now");
+        return false;
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
