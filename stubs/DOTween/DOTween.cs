@@ -99,7 +99,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Sends the target's tweens to their end and runs their OnComplete.</summary>
-        public static int Complete(object targetOrId, bool withCallbacks = true)
+        public static int Complete(object targetOrId)
         {
             var list = s_tweens.Where(t => ReferenceEquals(t.target, targetOrId) && t.loops >= 0).ToList();
             foreach (Tween t in list) t.Complete();

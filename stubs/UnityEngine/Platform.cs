@@ -31,14 +31,15 @@ namespace UnityEngine
 
         internal static void Call(string method, object[] args)
         {
-            string a0 = args.Length > 0 ? Convert.ToString(args[0], System.Globalization.CultureInfo.InvariantCulture) : null;
-            Engine.Print("[platform] " + string.Join(" ", new[] { method }.Concat(args.Select(x => Convert.ToString(x, System.Globalization.CultureInfo.InvariantCulture)))));
+            string[] text = args.Select(x => Convert.ToString(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            string a0 = text.FirstOrDefault();
+            Engine.Print("[platform] " + string.Join(" ", new[] { method }.Concat(text)));
             switch (method)
             {
                 case "HasAwardAds": Reply("HasVideo", a0); break;
                 case "ShowVideo": Reply("VideoBack", a0); break;
                 case "DoPay":
-                    if (BillingPaid) Reply("BuyDiams", Convert.ToString(args[1]));
+                    if (BillingPaid) Reply("BuyDiams", text[1]);
                     else Reply("PayError");
                     break;
                 case "IsCanPay": Reply("PayClose"); break;
