@@ -166,7 +166,8 @@ public class UIRedeemCode : View {
                     case 4:
                         coinNum = 600;
                         int magtNum = 3600;
-                        StartCoroutine(PlayAnim(coinNum,magtNum));
+                        // Runs on Game, so closing the panel does not stop the reward.
+                        Game.Instance.StartCoroutine(PlayAnim(coinNum,magtNum));
                         break;
                 }
                 break;

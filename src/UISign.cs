@@ -122,7 +122,8 @@ public class UISign : View
                 }
         }
         #endregion
-        StartCoroutine(PlayAnim(coinNum, magnetNum));
+        // Runs on Game, so closing the panel does not stop the reward.
+        Game.Instance.StartCoroutine(PlayAnim(coinNum, magnetNum));
         // The next sign.
         img_SignsOk[m_day - 1].SetActive(true);
         btn_Sign[m_day - 1].gameObject.SetActive(false);

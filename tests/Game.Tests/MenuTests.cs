@@ -56,9 +56,11 @@ public class MenuTests : Play
         Assert.True(Shown("Sign/btn_Sign0"));
         Assert.False(Shown("Sign/btn_Sign1"));
         Do("click UI/Sign/btn_Sign0");
+        Assert.True(Shown("Sign/img_SignsOk0"));
+        // Closing the panel at once still lets the delayed reward come.
+        Do("call UI Notification.OnClickSign");
         Host.Wait(1.5f);
         Assert.Equal(1, Saver.GetSignIn());
-        Assert.True(Shown("Sign/img_SignsOk0"));
         Assert.False(Shown("End/SignTips"));
         Assert.InRange(long.Parse(Saver.GetDoubleCoinTime()) - Game.Instance.Timer.GameTime, 598, 600);
         Do("call UI Notification.OnClickSign");

@@ -103,6 +103,9 @@ public class PlatformTests : Play
         Assert.Equal(3960, Model.Coin);
 
         Do("type UI/RedeemCode/input DOUBLE600", "call UI/RedeemCode UIRedeemCode.OnClickOk");
+        // The server answers on the next frame; the panel closed then still pays the hour.
+        Host.Frame();
+        Do("call UI Notification.OnClickRedeemCode");
         Host.Wait(2);
         Assert.Equal(4560, Model.Coin);
         Assert.True(Saver.GetDoubleCoinOpen());
