@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class UnlockRoleCommand : Controller
@@ -14,7 +15,8 @@ public class UnlockRoleCommand : Controller
         }
 
         //解锁新的角色
-        if (unlockArgs.isRandom)
+        // With every role owned there is none left to draw, so the chosen role is taken instead.
+        if (unlockArgs.isRandom && !Game.Instance.StaticData.PlayerInfo.Values.All(p => Saver.GetRoleOwn(p.id, p.name)))
         {
             int roleIndex = GetRandomRoleIndex();
             gameModel.NewRole = roleIndex;
@@ -27,8 +29,7 @@ public class UnlockRoleCommand : Controller
 
     /// <summary>
     /// Picks a role index from 1 to Count, since Random.Range excludes its maximum. It retries
-    /// until it finds a role that is not owned, so it keeps recursing if every role is already
-    /// owned.
+    /// until it finds a role that is not owned, so Execute calls it only while one is left.
     /// </summary>
     private int GetRandomRoleIndex()
     {
