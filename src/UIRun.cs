@@ -84,11 +84,11 @@ public class UIRun: View
         float fadeTime = 1.0f;
         gameObject.SetActive(true);
         texScore.text = Saver.GetStartScore().ToString();
-        // From() fades in from transparent to the colour that is already set.
-        texScore.DOFade(0, fadeTime).From();
-        texCoin.DOFade(0, fadeTime).From();
-        imgBtnCoin.DOFade(0, fadeTime).From();
-        imgBtnPause.DOFade(0, fadeTime).From();
+        // Fades in from transparent to opaque, also after Hide has left them transparent.
+        texScore.DOFade(1, fadeTime).From(0);
+        texCoin.DOFade(1, fadeTime).From(0);
+        imgBtnCoin.DOFade(1, fadeTime).From(0);
+        imgBtnPause.DOFade(1, fadeTime).From(0);
     }
     public void Hide()
     {

@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal bool started, from;
         internal Action begin, swapForFrom;
         internal Action<float> apply;
+        internal Action<object> setFrom;
 
         /// <summary>Jumps to the end and runs OnComplete; endless loops are left alone.</summary>
         internal void Complete()
@@ -82,6 +83,7 @@ namespace DG.Tweening
             tw.begin = () => { if (!tw.from) start = get(); };
             tw.apply = p => set(lerp(start, end, Eval(tw.ease, p)));
             tw.swapForFrom = () => { start = end; end = get(); set(start); };
+            tw.setFrom = v => { start = (T)v; set(start); };
             s_tweens.Add(tw);
             return tw;
         }
@@ -117,6 +119,8 @@ namespace DG.Tweening
     {
         /// <summary>Goes from the given value to the current one, which is set at once to the given value.</summary>
         public static T From<T>(this T t) where T : Tweener { t.from = true; t.swapForFrom(); return t; }
+        /// <summary>For a fade: goes from the given alpha, set at once, to the tween's end value.</summary>
+        public static Tweener From(this Tweener t, float fromAlphaValue) { t.from = true; t.setFrom(fromAlphaValue); return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }

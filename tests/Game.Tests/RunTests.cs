@@ -52,6 +52,10 @@ public class EndTests : Play
         Assert.Equal(1, Saver.GetHiScore());
         Assert.Equal(1, Saver.GetStartScore());
         Assert.True(Shown("Role"));
+        // A tap on the end screen shows the run HUD again, faded in to full sight.
+        Host.Tap();
+        Host.Wait(1);
+        Assert.Equal(1, Ui("Run/texScore").GetComponent<UnityEngine.UI.Text>().color.a);
     }
 
     [Fact]
