@@ -8,8 +8,8 @@ class Block : Item
     public void Init()
     {
 
-        // Init adds the handler again on every call, so a reused block must have its subscriptions
-        // cleared first.
+        // A reused block runs Init again, so the handler is taken off before it is added.
+        this.GoDead -= ListenDead;
         this.GoDead += ListenDead;
         // A block always returns itself to the pool one second after Init.
         StartCoroutine(IEDestroy());

@@ -26,6 +26,8 @@ class Coin : Item
 
     public void Init(Vector3 nextPos)
     {
+        // A reused coin runs Init again, so the handler is taken off before it is added.
+        GoDead -= ListenDead;
         GoDead += ListenDead;
         if (isLeadPoint)
         {
