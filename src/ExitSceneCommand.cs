@@ -15,8 +15,7 @@ public class ExitSceneCommand : Controller
                 }
             case 1:
                 {
-                    // This list matches the one in EnterSceneCommand except UIUnlock, which keeps
-                    // its subscriptions.
+                    // This list matches the one in EnterSceneCommand.
                     GameObject.FindGameObjectWithTag("UI").GetComponent<UICanvas>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Start").GetComponent<UIStart>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Run").GetComponent<UIRun>().UnRegisterEvents();
@@ -25,6 +24,7 @@ public class ExitSceneCommand : Controller
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Shop").GetComponent<UIShop>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("End").transform.Find("Gift").GetComponent<UIGift>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Role").GetComponent<UIRole>().UnRegisterEvents();
+                    GameObject.FindGameObjectWithTag("UI").transform.Find("Unlock").GetComponent<UIUnlock>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Sign").GetComponent<UISign>().UnRegisterEvents();
                     GameObject.FindGameObjectWithTag("UI").transform.Find("Setting").GetComponent<UISetting>().UnRegisterEvents();               
                     GameObject.FindGameObjectWithTag("UI").transform.Find("RedeemCode").GetComponent<UIRedeemCode>().UnRegisterEvents();
