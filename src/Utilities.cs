@@ -11,7 +11,7 @@ public class Utilities : ApplicationBase<Utilities>
     /// <summary>
     /// update score to HUD
     /// </summary>
-    /// <param name="num">current total score(成绩)</param>
+    /// <param name="num">score gained, added to the running score (成绩)</param>
     public void UpdateScore(int num)
     {
         // Only ScoreChange is set; listeners of E_UpdateScore must not read CoinChanged.
@@ -26,10 +26,10 @@ public class Utilities : ApplicationBase<Utilities>
     /// <summary>
     /// update coin to HUD
     /// </summary>
-    /// <param name="num">current total coin (总金币数量)</param>
+    /// <param name="num">coins gained, added to the coin total (金币数量)</param>
     public void UptateCoin(int num)
     {
-        // The argument is the new coin total, not an increment.
+        // The argument is an increment, as UpdateCoinCommnad adds it to the total.
         ScoreArgs args = new ScoreArgs
         {
             CoinChanged = num,
