@@ -137,6 +137,7 @@ public class UIEnd : View
 		//签到Tips动画
 		if (Saver.GetSignIsTime()) {
 			SignTips.SetActive(true);
+			imgBtnNoAd.rectTransform.DOKill();
 			imgBtnNoAd.rectTransform.localScale = Vector2.one;
 			imgBtnNoAd.rectTransform.DOScale(new Vector2(1.15f, 1.15f), 0.3f).SetLoops(-1, LoopType.Yoyo).SetDelay(0.5f);
 		} else {
@@ -177,8 +178,8 @@ public class UIEnd : View
 			string second = (coins % 60).ToString();
 			
 			// Pads hours, minutes and seconds to two digits, e.g. 3725 seconds shows as 01:02:05.
-			// Hours of three or more digits keep only the first digit.
-			txt_CountDown.text = string.Format("{0}{1}:{2}{3}:{4}{5}", hours.Length == 2 ? int.Parse(hours.Substring(0, 1)) : 0, hours.Length == 2 ? int.Parse(hours.Substring(1, 1)) : int.Parse(hours.Substring(0, 1)), minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0, minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)), second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0, second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1)));
+			// Hours of three or more digits are shown whole.
+			txt_CountDown.text = string.Format("{0}{1}:{2}{3}:{4}{5}", hours.Length >= 2 ? int.Parse(hours.Substring(0, hours.Length - 1)) : 0, hours.Length >= 2 ? int.Parse(hours.Substring(hours.Length - 1, 1)) : int.Parse(hours.Substring(0, 1)), minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0, minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)), second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0, second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1)));
 		}else{
 			doubleCoins.SetActive(false);
 		}
@@ -311,7 +312,7 @@ public class UIEnd : View
 			ScaleUpCoin();
 			break;
 		case "EV_NoMoney":
-			transCoin.DOScale(new Vector2(1.15f, 1.15f), 0.12f).SetLoops(2, LoopType.Yoyo);
+			ScaleUpCoin();
 			break;
 		case "E_SignTipsClose":
 			SignTips.SetActive(false);
@@ -329,6 +330,7 @@ public class UIEnd : View
 			break;
 		case "ES_ShowComment":
                 imgBtnComment.gameObject.SetActive(true);
+               imgBtnComment.rectTransform.DOKill();
                imgBtnComment.rectTransform.localScale = Vector2.one;
                imgBtnComment.rectTransform.DOScale(new Vector2(1.15f, 1.15f), 0.3f).SetLoops(-1, LoopType.Yoyo).SetDelay(0.5f);
 			break;
@@ -337,6 +339,7 @@ public class UIEnd : View
                 if (Saver.GetFirstShare())
                 {
                     ShareTips.SetActive(true);
+                    imgBtnShare.rectTransform.DOKill();
                     imgBtnShare.rectTransform.localScale = Vector2.one;
                     imgBtnShare.rectTransform.DOScale(new Vector2(1.15f, 1.15f), 0.3f).SetLoops(-1, LoopType.Yoyo).SetDelay(0.5f);
                 }
