@@ -146,14 +146,14 @@ public static class Saver
     public static string TimeCycle(long time)
     {
         // Formats seconds as hh:mm:ss, e.g. 3725 gives "01:02:05". Hours of three or more digits
-        // keep only the first digit, so 360000 seconds gives "01:00:00".
+        // are shown whole, so 360000 seconds gives "100:00:00".
         string str_hour = (time / 3600).ToString();
         string str_minute = (time % 3600 / 60).ToString();
         string str_sceond = (time % 60).ToString();
 
         string str_time = string.Format("{0}{1}:{2}{3}:{4}{5}",
-            str_hour.Length == 2 ? int.Parse(str_hour.Substring(0, 1)) : 0,
-            str_hour.Length == 2 ? int.Parse(str_hour.Substring(1, 1)) : int.Parse(str_hour.Substring(0, 1)),
+            str_hour.Length >= 2 ? int.Parse(str_hour.Substring(0, str_hour.Length - 1)) : 0,
+            str_hour.Length >= 2 ? int.Parse(str_hour.Substring(str_hour.Length - 1, 1)) : int.Parse(str_hour.Substring(0, 1)),
             str_minute.Length == 2 ? int.Parse(str_minute.Substring(0, 1)) : 0,
             str_minute.Length == 2 ? int.Parse(str_minute.Substring(1, 1)) : int.Parse(str_minute.Substring(0, 1)),
             str_sceond.Length == 2 ? int.Parse(str_sceond.Substring(0, 1)) : 0,

@@ -64,10 +64,10 @@ public class UIRun: View
             string minite = ((spareTime % 3600) / 60).ToString();
             string second = (spareTime % 60).ToString();
             // Pads each part to two digits by printing its characters one by one, so 3725 shows as
-            // 01:02:05. Any part of three or more digits is cut to its first digit.
+            // 01:02:05. Hours of three or more digits are shown whole.
             string countdown = string.Format("{0}{1}:{2}{3}:{4}{5}"
-                                              , hour.Length == 2 ? int.Parse(hour.Substring(0, 1)) : 0
-                                              , hour.Length == 2 ? int.Parse(hour.Substring(1, 1)) : int.Parse(hour.Substring(0, 1))
+                                              , hour.Length >= 2 ? int.Parse(hour.Substring(0, hour.Length - 1)) : 0
+                                              , hour.Length >= 2 ? int.Parse(hour.Substring(hour.Length - 1, 1)) : int.Parse(hour.Substring(0, 1))
                                               , minite.Length == 2 ? int.Parse(minite.Substring(0, 1)) : 0
                                               , minite.Length == 2 ? int.Parse(minite.Substring(1, 1)) : int.Parse(minite.Substring(0, 1))
                                               , second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0
