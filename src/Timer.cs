@@ -109,9 +109,9 @@ public class Timer : Singleton<Timer>
     {
         string content = string.Empty;
         // Blocks the calling thread until the whole reply is read.
-        WebClient wc = new WebClient();
-        Stream datastream = wc.OpenRead(url);
-        StreamReader sr = new StreamReader(datastream, Encoding.GetEncoding("utf-8"));
+        using WebClient wc = new WebClient();
+        using Stream datastream = wc.OpenRead(url);
+        using StreamReader sr = new StreamReader(datastream, Encoding.GetEncoding("utf-8"));
         content = sr.ReadToEnd();
         datastream.Close();
         return content;
