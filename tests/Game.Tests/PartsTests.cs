@@ -80,7 +80,8 @@ public class PartsTests : Play
         Boot();
         Image image = Ui("Start/imgLogo").GetComponent<Image>();
         Game.Instance.StartCoroutine(Tools.LoadImage("file://" + Resources.Root + "/Res/2.png", image));
-        for (int i = 0; i < 100 && image.sprite == null; i++) Host.Frame();
+        // The file is read on another thread: give it up to a second of real time.
+        for (int i = 0; i < 100 && image.sprite == null; i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
         Assert.Equal(48, image.sprite.texture.width);
         Assert.Equal(24, image.sprite.rect.height);
     }
