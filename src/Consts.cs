@@ -112,7 +112,7 @@ public static class Consts {
     //view events
     public const string EV_UpdateScore = "EV_UpdateScore";
     public const string EV_UpdateCoin = "EV_UpdateCoin";
-    public const string EV_UpdataRole = "EV_UpdataRole";
+    public const string EV_UpdateRole = "EV_UpdateRole";
 
     public const string EV_NoMoney = "EV_NoMoney";
     public const string EV_Unlock = "EV_Unlock";

@@ -136,7 +136,7 @@ public class Game : ApplicationBase<Game>
         else if (state == GameState.WaitForStart)
         {
             Click();
-            player.WaitForStar();
+            player.WaitForStart();
             return;
         }
         else if (state == GameState.Run)

@@ -218,7 +218,7 @@ public class GameModel : Model
             {
                 Coin -= Singleton<Game>.Instance.StaticData.PlayerInfo[RoleID].price;
                 ScoreArgs args = new ScoreArgs() { TotalCoins = this.Coin, CoinChanged = Singleton<Game>.Instance.StaticData.PlayerInfo[RoleID].price };
-                SendEvent("EV_UpdataRole", args);
+                SendEvent("EV_UpdateRole", args);
                 Saver.SetCoin(Coin);
 
                 return true;

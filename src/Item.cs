@@ -5,7 +5,7 @@
 using System;
 using UnityEngine;
 
-public class Item : ReusbleObject, IReusable
+public class Item : ReusableObject, IReusable
 {
     /// <summary>
     /// Dead event.

@@ -116,7 +116,7 @@ public class ItemManager : View
         }
     }
 
-    public void CreatCyrstal(GameObject currentObj,GameObject nextObj)
+    public void CreateCrystal(GameObject currentObj,GameObject nextObj)
     {
         if (currentObj != null && nextObj != null)
         {

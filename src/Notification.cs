@@ -76,7 +76,7 @@ public class Notification : View
 
     public void OnClickAddCoin()
     {
-        Singleton<Utilities>.Instance.UptateCoin(1);
+        Singleton<Utilities>.Instance.UpdateCoin(1);
     }
 
     public void OnClickAddBlock()

@@ -36,7 +36,7 @@ public class Player : MonoBehaviour
     /// Called every frame before the first tap: a ball on no platform stands on the one nearest in
     /// z.
     /// </summary>
-    public void WaitForStar()
+    public void WaitForStart()
     {
         if (m_isStarted || transform.parent != null)
         {
@@ -129,7 +129,7 @@ public class Player : MonoBehaviour
         Coin coin = other.GetComponent<Coin>();
         if (coin != null && !coin.isLeadPoint)
         {
-            Singleton<Utilities>.Instance.UptateCoin(Saver.GetDoubleCoinOpen() ? 2 : 1);
+            Singleton<Utilities>.Instance.UpdateCoin(Saver.GetDoubleCoinOpen() ? 2 : 1);
             Game.Instance.Sound.PlaySFX("eat");
             coin.OnDead();
         }

@@ -18,7 +18,7 @@ public class StartUpCommand : Controller
         RegisterController("E_GameOver", typeof(GameOverCommand));
 
         RegisterController("E_UpdateScore", typeof(UpdateScoreCommand));
-        RegisterController("E_UpdateCoin", typeof(UpdateCoinCommnad));
+        RegisterController("E_UpdateCoin", typeof(UpdateCoinCommand));
 
         RegisterController("E_Unlock", typeof(UnlockRoleCommand));
 

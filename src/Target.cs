@@ -161,7 +161,7 @@ public class Target: Item
                     }
                 }
             }
-            im.CreatCyrstal(gameObject, next);
+            im.CreateCrystal(gameObject, next);
             // Unit direction from the next platform back to this one, handed on through GameModel.
             m_perfectPos = (transform.position - next.transform.position).normalized;
             GameModel gameModel = GetModel<GameModel>();

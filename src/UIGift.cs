@@ -77,7 +77,7 @@ public class UIGift : View
         imgBtnGift.rectTransform.localScale = Vector2.zero;
         imgBtnGift.rectTransform.DOScale(Vector2.one, 0.3f).SetEase(Ease.OutBack).SetDelay(0.3f);
     }
-    void GetGfit()
+    void GetGift()
     {
         // getGiftNum is below 5 here only while the button is shown; at 5 this index would fall
         // outside the arrays.
@@ -123,7 +123,7 @@ public class UIGift : View
                 ShowGift();
                 break;
             case "EB_Gift":
-                GetGfit();
+                GetGift();
                 break;
         }
     }

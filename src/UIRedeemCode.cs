@@ -161,7 +161,7 @@ public class UIRedeemCode : View {
                         e.img_resIcon = Resources.Load("Res/img_coin", typeof(Sprite)) as Sprite;
                         e.resCount = coinNum.ToString();
                         SendEvent("E_TipsAnim", e);
-                        Singleton<Utilities>.Instance.UptateCoin(coinNum);
+                        Singleton<Utilities>.Instance.UpdateCoin(coinNum);
                         break;
                     case 4:
                         coinNum = 600;

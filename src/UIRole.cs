@@ -479,7 +479,7 @@ public class UIRole : View
     {
         AttentionEvents.Remove("E_Role");
         AttentionEvents.Remove("EB_RoleClose");
-        AttentionEvents.Remove("EV_UpdataRole");
+        AttentionEvents.Remove("EV_UpdateRole");
         AttentionEvents.Remove("EV_UpdateCoin");
         AttentionEvents.Remove("E_FreeTrial");
         AttentionEvents.Remove("ES_HasVideo");
@@ -490,7 +490,7 @@ public class UIRole : View
     {
         AttentionEvents.Add("E_Role");
         AttentionEvents.Add("EB_RoleClose");
-        AttentionEvents.Add("EV_UpdataRole");
+        AttentionEvents.Add("EV_UpdateRole");
         AttentionEvents.Add("EV_UpdateCoin");
         AttentionEvents.Add("E_FreeTrial");
         AttentionEvents.Add("ES_HasVideo");
@@ -508,7 +508,7 @@ public class UIRole : View
             case "EB_RoleClose":
                 Hide();
                 break;
-            case "EV_UpdataRole":
+            case "EV_UpdateRole":
                 ScoreArgs scoreArr = (ScoreArgs)data;
                 UpdateRole(scoreArr.TotalCoins);
                 break;

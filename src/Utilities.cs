@@ -27,9 +27,9 @@ public class Utilities : ApplicationBase<Utilities>
     /// update coin to HUD
     /// </summary>
     /// <param name="num">coins gained, added to the coin total (金币数量)</param>
-    public void UptateCoin(int num)
+    public void UpdateCoin(int num)
     {
-        // The argument is an increment, as UpdateCoinCommnad adds it to the total.
+        // The argument is an increment, as UpdateCoinCommand adds it to the total.
         ScoreArgs args = new ScoreArgs
         {
             CoinChanged = num,

@@ -1,4 +1,4 @@
-public class UpdateCoinCommnad : Controller
+public class UpdateCoinCommand : Controller
 {
     public override void Execute(object data)
     {
