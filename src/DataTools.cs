@@ -38,28 +38,28 @@ public class DataTools
         //字典声明
         Dictionary<string, Dictionary<string, string>> dic = new Dictionary<string, Dictionary<string, string>>();
         //文本声明
-        string tet = string.Empty;
+        string text = string.Empty;
         // Loads from Resources "Data/" by name, without an extension. Throws if the asset is
         // missing.
-        TextAsset sr = (TextAsset)Resources.Load("Data/" + sName, typeof(TextAsset));
-        tet = sr.ToString();
+        TextAsset asset = (TextAsset)Resources.Load("Data/" + sName, typeof(TextAsset));
+        text = asset.ToString();
         //逐行读取赋值--------------------------------
 
         //截取换行符进行分割为每一行数据
-        string[] tt = tet.Split('\n');
+        string[] lines = text.Split('\n');
         //声明一个文本
-        string t;
+        string line;
         //标题列 --------------------------------------
         string[] key = null;
         //实体字典 ------------------------------------
-        Dictionary<string, string> valus = null;
+        Dictionary<string, string> values = null;
 
 
-        for (int i = 0; i < tt.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            t = tt[i];
+            line = lines[i];
             //判断数据是否为空
-            if (t == null || t == string.Empty || t.Length < 3)
+            if (line == null || line == string.Empty || line.Length < 3)
             {
                 continue;
             }
@@ -68,30 +68,30 @@ public class DataTools
             if (i == 0)
             {
                 //长度为‘，’分割后的长度
-                int lenth = t.Split(',').Length;
+                int length = line.Split(',').Length;
                 //初始化列表长度
-                key = new string[lenth];
+                key = new string[length];
                 //遍历赋值
-                for (int j = 0; j < lenth; j++)
+                for (int j = 0; j < length; j++)
                 {
-                    key[j] = t.Split(',')[j];
+                    key[j] = line.Split(',')[j];
                 }
             }
             //-------正文---------
             else if (i >= 1)
             {
                 //声明实体字典
-                int lenth = t.Split(',').Length;
-                valus = new Dictionary<string, string>();
+                int length = line.Split(',').Length;
+                values = new Dictionary<string, string>();
                 //赋值
-                for (int j = 0; j < lenth; j++)
+                for (int j = 0; j < length; j++)
                 {
                     // A row with more fields than the header throws. Duplicate header names throw
                     // on Add.
-                    valus.Add(key[j], t.Split(',')[j]);
+                    values.Add(key[j], line.Split(',')[j]);
                 }
                 // A duplicate first-column value throws.
-                dic.Add(t.Split(',')[0], valus);//------添加数据
+                dic.Add(line.Split(',')[0], values);//------添加数据
 
             }
 

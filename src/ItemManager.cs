@@ -19,7 +19,7 @@ public class ItemManager : View
     private float rangePosX = 6f;
 
     // 上下范围
-    private float rangePoxZ = 4f;
+    private float rangePosZ = 4f;
 
     // 距离
     private float distanceZ = 15f;
@@ -83,7 +83,7 @@ public class ItemManager : View
                 distanceZ = 19 - DynamicData.LEVEL / 2.5f;
             }
             // With the last block at 40 and spacing 19, the next block lands between 55 and 63.
-            posZ = Random.Range(-rangePoxZ,rangePoxZ) + passPosZ  + distanceZ;
+            posZ = Random.Range(-rangePosZ,rangePosZ) + passPosZ  + distanceZ;
             passPosZ = posZ;
         }
         // posY keeps its default 0, so every block spawns at height 0.

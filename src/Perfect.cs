@@ -17,11 +17,11 @@ public class Perfect : MonoBehaviour
         transform.DOScale(Vector2.zero, 0.3f).From().SetEase(Ease.OutBack);
         // A count of 2 maps to index 0, and anything of 4 or more is clamped to 2; a count below 2
         // gives a negative index and fails.
-        int ii = p.num - 2;
-        if (ii >= 2) ii = 2;
-        Game.Instance.Sound.PlaySFX("V_winstar" + (ii + 1));
-        GetComponent<Image>().color = perfectColor[ii];
-        txt_num.GetComponent<Text>().color = textColor[ii];
+        int index = p.num - 2;
+        if (index >= 2) index = 2;
+        Game.Instance.Sound.PlaySFX("V_winstar" + (index + 1));
+        GetComponent<Image>().color = perfectColor[index];
+        txt_num.GetComponent<Text>().color = textColor[index];
         this.txt_num.text = "+" + p.num;
 	}
 }

@@ -149,15 +149,15 @@ public static class Saver
         // are shown whole, so 360000 seconds gives "100:00:00".
         string str_hour = (time / 3600).ToString();
         string str_minute = (time % 3600 / 60).ToString();
-        string str_sceond = (time % 60).ToString();
+        string str_second = (time % 60).ToString();
 
         string str_time = string.Format("{0}{1}:{2}{3}:{4}{5}",
             str_hour.Length >= 2 ? int.Parse(str_hour.Substring(0, str_hour.Length - 1)) : 0,
             str_hour.Length >= 2 ? int.Parse(str_hour.Substring(str_hour.Length - 1, 1)) : int.Parse(str_hour.Substring(0, 1)),
             str_minute.Length == 2 ? int.Parse(str_minute.Substring(0, 1)) : 0,
             str_minute.Length == 2 ? int.Parse(str_minute.Substring(1, 1)) : int.Parse(str_minute.Substring(0, 1)),
-            str_sceond.Length == 2 ? int.Parse(str_sceond.Substring(0, 1)) : 0,
-            str_sceond.Length == 2 ? int.Parse(str_sceond.Substring(1, 1)) : int.Parse(str_sceond.Substring(0, 1))
+            str_second.Length == 2 ? int.Parse(str_second.Substring(0, 1)) : 0,
+            str_second.Length == 2 ? int.Parse(str_second.Substring(1, 1)) : int.Parse(str_second.Substring(0, 1))
         );
 
         return str_time;

@@ -15,7 +15,7 @@ public class Timer : Singleton<Timer>
 
     long m_GameTime;
     long m_DoubleCoinsCountDown;
-    long tpmeUpdateTime;
+    long nextUpdateTime;
     bool m_IsBackstage;
 
     long backstageTime;
@@ -71,7 +71,7 @@ public class Timer : Singleton<Timer>
     {
         base.Awake();
         // The stored reset time must parse as a long, or Awake throws.
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        nextUpdateTime = long.Parse(Saver.GetUpdateTime());
 		Saver.SetIsResurrection(0);
         StartCoroutine(RegisterTime());
     }
@@ -80,7 +80,7 @@ public class Timer : Singleton<Timer>
 
     public void Init()
 	{
-        tpmeUpdateTime = long.Parse(Saver.GetUpdateTime());
+        nextUpdateTime = long.Parse(Saver.GetUpdateTime());
 		// Set before IsBackstage is read, since that getter compares it with exitAppTime.
 		enterAppTime = m_GameTime;
 		if (IsBackstage)
@@ -98,10 +98,10 @@ public class Timer : Singleton<Timer>
     public long GetRegisterNetworkTime()
     {
         string webString = GetWebClient(timeServerUrl);
-        string[] s_sp = webString.Split('=');
+        string[] parts = webString.Split('=');
         // Takes ten characters after the first '='. Throws if the reply has no '=' or is too
         // short.
-        string resu = s_sp[1].Substring(0, 10);
+        string resu = parts[1].Substring(0, 10);
         return Convert.ToInt64(resu); 
     }
 
@@ -123,12 +123,12 @@ public class Timer : Singleton<Timer>
         {
             // WaitForSeconds uses scaled time, so Time.timeScale changes how fast this clock runs.
             m_GameTime += 1;
-            if (m_GameTime >= tpmeUpdateTime)
+            if (m_GameTime >= nextUpdateTime)
             {
-                long chaTime = m_GameTime - tpmeUpdateTime;
+                long sinceUpdate = m_GameTime - nextUpdateTime;
                 // Skips whole missed days. If the clock is 172805 s past the reset, day is 2 and
                 // the reset moves on by 3 × 86400, so the next one lies in the future.
-                long day = chaTime / 86400;
+                long day = sinceUpdate / 86400;
                 // Sign-in wraps around after 7.
                 if (Saver.GetSignIn() >= 7)
                 {
@@ -139,8 +139,8 @@ public class Timer : Singleton<Timer>
                 PlayerPrefs.SetInt("GetVideoNum", 0);
                 Saver.SetFirstShare(0);
                 Saver.SetGiftTime((int)m_GameTime + 60);
-                tpmeUpdateTime += 86400 * (day + 1);
-                Saver.SetUpdateTime(tpmeUpdateTime.ToString());
+                nextUpdateTime += 86400 * (day + 1);
+                Saver.SetUpdateTime(nextUpdateTime.ToString());
             }
             if (Saver.GetDoubleCoinOpen())
             {
@@ -158,10 +158,10 @@ public class Timer : Singleton<Timer>
         }
     }
 
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool pauseStatus)
 	{
 		// The parameter is the pause flag: true when the app goes to the background.
-		if (focus)//进入后台
+		if (pauseStatus)//进入后台
 		{
 			exitAppTime = GameTime;
 			Debug.Log("exitAppTime  离开游戏   :" + exitAppTime);

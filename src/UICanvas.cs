@@ -24,7 +24,6 @@ public class UICanvas : View
     }
 
     private float touchTime;
-    private int nummm;
     void Update()
     {
         if (IsShowEnergyTime)
@@ -36,14 +35,14 @@ public class UICanvas : View
             string m = (time % 3600 / 60).ToString();
             string s = (time % 60).ToString();
 
-            string timeINfo = string.Format("{0}{1}:{2}{3}:{4}{5}",
+            string timeInfo = string.Format("{0}{1}:{2}{3}:{4}{5}",
                 h.Length == 2 ? int.Parse(h.Substring(0, 1)) : 0,
                 h.Length == 2 ? int.Parse(h.Substring(1, 1)) : int.Parse(h.Substring(0, 1)),
                 m.Length == 2 ? int.Parse(m.Substring(0, 1)) : 0,
                 m.Length == 2 ? int.Parse(m.Substring(1, 1)) : int.Parse(m.Substring(0, 1)),
                 s.Length == 2 ? int.Parse(s.Substring(0, 1)) : 0,
                 s.Length == 2 ? int.Parse(s.Substring(1, 1)) : int.Parse(s.Substring(0, 1)));
-            txt_energyTime.text = timeINfo;
+            txt_energyTime.text = timeInfo;
         }
     }
     IEnumerator Fade(int time)

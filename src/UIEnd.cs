@@ -114,7 +114,7 @@ public class UIEnd : View
 
         //动画
         var delayParam = 0.5f;
-		var iniDelay = 0.1f;
+		var initDelay = 0.1f;
 		var uiEase = Ease.OutBack;
 
 		// From() animates from alpha 0 up to the mask's current alpha, so the mask fades in.
@@ -132,7 +132,7 @@ public class UIEnd : View
 			box.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.4f).From().SetEase(Ease.OutBack).SetDelay(0.1f*i);
 		}
 		// With iniDelay 0.1 this waits 0.6 s, after the box children have started.
-		transGift.DOScale(Vector2.zero, delayParam).From().SetEase(uiEase).SetDelay(6*iniDelay);
+		transGift.DOScale(Vector2.zero, delayParam).From().SetEase(uiEase).SetDelay(6*initDelay);
 		imgBtnRestart.rectTransform.DOScale(Vector2.zero, delayParam).From().SetEase(uiEase);
 		//签到Tips动画
 		if (Saver.GetSignIsTime()) {
@@ -172,10 +172,10 @@ public class UIEnd : View
 	{
 		if (Saver.GetDoubleCoinOpen()) {
 			doubleCoins.SetActive(true);
-			var coins = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
-			string hours = (coins / 3600).ToString();
-			string minute = (coins % 3600 / 60).ToString();
-			string second = (coins % 60).ToString();
+			var spareTime = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
+			string hours = (spareTime / 3600).ToString();
+			string minute = (spareTime % 3600 / 60).ToString();
+			string second = (spareTime % 60).ToString();
 			
 			// Pads hours, minutes and seconds to two digits, e.g. 3725 seconds shows as 01:02:05.
 			// Hours of three or more digits are shown whole.

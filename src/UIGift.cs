@@ -81,16 +81,16 @@ public class UIGift : View
     {
         // getGiftNum is below 5 here only while the button is shown; at 5 this index would fall
         // outside the arrays.
-        var getIcon = getGiftAward[getGiftNum];
+        var award = getGiftAward[getGiftNum];
         GetResAnimArgs getResAnim = new GetResAnimArgs();
-        getResAnim.resCount = getIcon.ToString();
+        getResAnim.resCount = award.ToString();
         getResAnim.img_resIcon = Resources.Load("Res/img_coin", typeof(Sprite)) as Sprite;
         SendEvent("E_TipsAnim", getResAnim);
 
         ScoreArgs scoreArgs = new ScoreArgs();
-        scoreArgs.CoinChanged = getIcon;
+        scoreArgs.CoinChanged = award;
         SendEvent("E_UpdateCoin", scoreArgs);
-        Saver.SetCoin(Saver.GetCoin() + getIcon);
+        Saver.SetCoin(Saver.GetCoin() + award);
         getGiftNum++;
         texGiftNum.text = (5 - getGiftNum).ToString();
         PlayerPrefs.SetInt("GetGiftNum", getGiftNum);

@@ -37,9 +37,9 @@ public class UIGoodComment : View {
 			tog.onValueChanged.AddListener ((isOn) => OnValueChanged (isOn, sender));
 		}
 	}
-	public void OnValueChanged(bool ison,GameObject sender) {
+	public void OnValueChanged(bool isOn,GameObject sender) {
 		// Only a toggle turning on changes the rating, so off events are ignored.
-		if (ison) {
+		if (isOn) {
 			if(sender == tog_types[0]){
 				selectNum = 1;
 			}

@@ -15,10 +15,10 @@ public class UILoading : View
         get { return "V_UILoading"; }
     }
 
-	float startFadingTimep;
+	float backPressCount;
 	bool fading;
 	float time;
-    private float al = 1.0f;
+    private float alpha = 1.0f;
     private void Awake()
     {
         // Kept across scene loads so the Android back-key handling stays active.
@@ -34,13 +34,13 @@ public class UILoading : View
 		// First back press shows the tips for 3 seconds; a second press within that window calls
 		// ExitSDK on the Android activity.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown (KeyCode.Escape)) {
-			if (startFadingTimep == 0.0f) {
+			if (backPressCount == 0.0f) {
 				tips.SetActive (true);
-				startFadingTimep++;
+				backPressCount++;
 				fading = true;
 			} else {
 				tips.SetActive (false);
-				startFadingTimep = 0.0f;
+				backPressCount = 0.0f;
 				time = 0;
 				fading = false;
 				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -54,7 +54,7 @@ public class UILoading : View
 			if(time >= 3.0f)
 			{
 				tips.SetActive (false);
-				startFadingTimep = 0.0f;
+				backPressCount = 0.0f;
 				time = 0;
 				fading = false;
 			}
@@ -65,11 +65,11 @@ public class UILoading : View
         yield return new WaitForSecondsRealtime(2.0f);
         // After 2 real seconds the logo alpha drops 1.2 per second, so it fades out in about 0.83
         // s.
-        while (al > 0)
+        while (alpha > 0)
         {
-            al -= Time.deltaTime * 1.2f;
+            alpha -= Time.deltaTime * 1.2f;
             // Colour takes 0–1 channels, so 255 is clamped to full white; only alpha changes here.
-            jalvanexLogo.GetComponent<Image>().color = new Color(255, 255, 255, al);
+            jalvanexLogo.GetComponent<Image>().color = new Color(255, 255, 255, alpha);
             yield return new WaitForEndOfFrame();
         }
         UninstInfo.gameObject.SetActive(false);

@@ -165,9 +165,9 @@ public class UIRedeemCode : View {
                         break;
                     case 4:
                         coinNum = 600;
-                        int magtNum = 3600;
+                        int magnetNum = 3600;
                         // Runs on Game, so closing the panel does not stop the reward.
-                        Game.Instance.StartCoroutine(PlayAnim(coinNum,magtNum));
+                        Game.Instance.StartCoroutine(PlayAnim(coinNum,magnetNum));
                         break;
                 }
                 break;

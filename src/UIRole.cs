@@ -287,8 +287,8 @@ public class UIRole : View
         string roleName = Singleton<Game>.Instance
                 .StaticData.PlayerInfo[GetNewImgIndex(offset)].name;
         string imgName;
-        bool isOne = Saver.GetRoleOwn(imgIndex, roleName);
-        if (isOne)
+        bool isOwn = Saver.GetRoleOwn(imgIndex, roleName);
+        if (isOwn)
         {
             imgName = Singleton<Game>.Instance
                 .StaticData.PlayerInfo[GetNewImgIndex(offset)].name;
@@ -312,8 +312,8 @@ public class UIRole : View
         string roleName = Singleton<Game>.Instance.StaticData.PlayerInfo[CurRoleIndex].name;
         int price = Singleton<Game>.Instance.StaticData.PlayerInfo[CurRoleIndex].price;
 
-        bool isOne = Saver.GetRoleOwn(id, roleName);
-        if (isOne)
+        bool isOwn = Saver.GetRoleOwn(id, roleName);
+        if (isOwn)
         {
             btnUnlock.SetActive(false);
             btnUnlockProgress.SetActive(false);
@@ -509,12 +509,12 @@ public class UIRole : View
                 Hide();
                 break;
             case "EV_UpdateRole":
-                ScoreArgs scoreArr = (ScoreArgs)data;
-                UpdateRole(scoreArr.TotalCoins);
+                ScoreArgs roleArgs = (ScoreArgs)data;
+                UpdateRole(roleArgs.TotalCoins);
                 break;
             case "EV_UpdateCoin":
-                ScoreArgs tempArr = (ScoreArgs)data;
-                texCoin.text = tempArr.TotalCoins.ToString();
+                ScoreArgs coinArgs = (ScoreArgs)data;
+                texCoin.text = coinArgs.TotalCoins.ToString();
                 break;
             case "E_FreeTrial":
                 FreeTrial();

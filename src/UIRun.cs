@@ -61,15 +61,15 @@ public class UIRun: View
             long spareTime = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
             // Splits the remaining seconds into h:m:s. For example, 3725 gives 1, 2 and 5.
             string hour = (spareTime /3600).ToString();
-            string minite = ((spareTime % 3600) / 60).ToString();
+            string minute = ((spareTime % 3600) / 60).ToString();
             string second = (spareTime % 60).ToString();
             // Pads each part to two digits by printing its characters one by one, so 3725 shows as
             // 01:02:05. Hours of three or more digits are shown whole.
             string countdown = string.Format("{0}{1}:{2}{3}:{4}{5}"
                                               , hour.Length >= 2 ? int.Parse(hour.Substring(0, hour.Length - 1)) : 0
                                               , hour.Length >= 2 ? int.Parse(hour.Substring(hour.Length - 1, 1)) : int.Parse(hour.Substring(0, 1))
-                                              , minite.Length == 2 ? int.Parse(minite.Substring(0, 1)) : 0
-                                              , minite.Length == 2 ? int.Parse(minite.Substring(1, 1)) : int.Parse(minite.Substring(0, 1))
+                                              , minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0
+                                              , minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1))
                                               , second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0
                                               , second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1)));
 
@@ -142,12 +142,12 @@ public class UIRun: View
         switch (eventName)
         {
             case "EV_UpdateScore":
-                ScoreArgs scoreArr = (ScoreArgs)data;
-                texScore.text = scoreArr.Score.ToString();
+                ScoreArgs scoreArgs = (ScoreArgs)data;
+                texScore.text = scoreArgs.Score.ToString();
                 break;
             case "EV_UpdateCoin":
-                ScoreArgs tempArr = (ScoreArgs)data;
-                texCoin.text = tempArr.TotalCoins.ToString();
+                ScoreArgs coinArgs = (ScoreArgs)data;
+                texCoin.text = coinArgs.TotalCoins.ToString();
                 if (IsGetCoinScaleUp)
                 {
                     ScaleUpCoin();

@@ -251,11 +251,11 @@ public class UIShop : View
         float dur = 0;
         for (int i = 0; i < box.childCount; i++)
         {
-            float interVal = 0.04f * i;
-            dur += interVal;
+            float interval = 0.04f * i;
+            dur += interval;
             box.GetChild(i).DOScale(new Vector2(0, 0), 0.4f)
                     .SetEase(Ease.InBack)
-                    .SetDelay(interVal);
+                    .SetDelay(interval);
         }
         imgBtnBack.rectTransform.DOScale(Vector2.zero, 0.3f).SetEase(Ease.OutBack);
         imgBtnRestore.rectTransform.DOScale(Vector2.zero, 0.3f).SetEase(Ease.OutBack);

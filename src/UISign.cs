@@ -202,11 +202,11 @@ public class UISign : View
         float dur = 0;
         for (int i = 0; i < box.transform.childCount; i++)
         {
-            float interVal = 0.04f * i;
-            dur += interVal;
+            float interval = 0.04f * i;
+            dur += interval;
             box.transform.GetChild(i).DOScale(new Vector2(0, 0), 0.4f)
                     .SetEase(Ease.InBack)
-                    .SetDelay(interVal);
+                    .SetDelay(interval);
         }
         StartCoroutine(IEEndHide(dur));
     }

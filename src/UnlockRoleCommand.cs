@@ -33,14 +33,14 @@ public class UnlockRoleCommand : Controller
     /// </summary>
     private int GetRandomRoleIndex()
     {
-        int ramIndex = Random.Range(1, Game.Instance.StaticData.PlayerInfo.Count + 1);
-        PlayerInfo item = Game.Instance.StaticData.PlayerInfo[ramIndex];
+        int randomIndex = Random.Range(1, Game.Instance.StaticData.PlayerInfo.Count + 1);
+        PlayerInfo item = Game.Instance.StaticData.PlayerInfo[randomIndex];
         int itemId = item.id;
         string itemName = item.name;
         if (Saver.GetRoleOwn(itemId, itemName))
         {
             return GetRandomRoleIndex();
         }
-        return ramIndex;
+        return randomIndex;
     }
 }
