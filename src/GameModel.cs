@@ -134,11 +134,9 @@ public class GameModel : Model
         // untouched.
         set
         {
-            int temp = Saver.GetHiScore();
-            if (value > temp)
+            if (value > Saver.GetHiScore())
             {
-                temp = value;
-                Saver.SetHiScore(temp);
+                Saver.SetHiScore(value);
             }
         }
     }
@@ -196,8 +194,7 @@ public class GameModel : Model
             // sent.
             PlayerInfo player = Singleton<Game>.Instance.StaticData.PlayerInfo[value];
             int id = player.id;
-            string str = player.name;
-            Saver.SetRoleOwn(id, str);
+            Saver.SetRoleOwn(id, player.name);
             Saver.SetRole(id);
             OwnRoleNum += 1; //解锁角色数量加一
             UnlockArgs args = new UnlockArgs() { id = id };

@@ -96,14 +96,14 @@ public class ItemManager : View
     // 设置颜色
     private void ChangeAllChildColor()
     {
-        foreach (var item in transform)
+        foreach (Transform item in transform)
         {
             // Coins has no Target; every other child must carry one, or this throws.
-            if (((Transform)item).name == "Coins")
+            if (item.name == "Coins")
             {
                 continue;
             }
-            var target = ((Transform)item).GetComponent<Target>();
+            var target = item.GetComponent<Target>();
             // Landed blocks take the alternate palette entry.
             if (!target.IsLand)
             {

@@ -170,7 +170,7 @@ public static class Saver
     {
         // The key name is spelled as it is stored and must stay so. Missing values fall back to
         // the same fixed timestamp default as DoubleCoinTime.
-        return PlayerPrefs.GetString("FixedUndateTime", 1514736000.ToString());
+        return PlayerPrefs.GetString("FixedUndateTime", Consts.initialTime.ToString());
     }
 
     /// <summary>
@@ -187,8 +187,7 @@ public static class Saver
     public static int GetNowTime()
     {
         // int.Parse fails once the Unix second count passes int.MaxValue, which happens in 2038.
-        int nowTime = int.Parse(GetTimeStamp());
-        return nowTime;
+        return int.Parse(GetTimeStamp());
     }
 
     public static string GetTimeStamp()
@@ -203,7 +202,7 @@ public static class Saver
     /// </summary>
     public static string GetDoubleCoinTime()
     {
-        return PlayerPrefs.GetString("DoubleCoinTime", 1514736000.ToString());
+        return PlayerPrefs.GetString("DoubleCoinTime", Consts.initialTime.ToString());
     }
     public static void SetDoubleCoinTime(string str) { PlayerPrefs.SetString("DoubleCoinTime", str); }
 

@@ -91,8 +91,7 @@ public class Target: Item
     }
     void RemoveCollider()
     {
-        SphereCollider sp = GetComponent<SphereCollider>();
-        Object.Destroy(sp);
+        Object.Destroy(GetComponent<SphereCollider>());
     }
     
     void Reset()

@@ -101,8 +101,7 @@ public class Timer : Singleton<Timer>
         string[] parts = webString.Split('=');
         // Takes ten characters after the first '='. Throws if the reply has no '=' or is too
         // short.
-        string resu = parts[1].Substring(0, 10);
-        return Convert.ToInt64(resu); 
+        return Convert.ToInt64(parts[1].Substring(0, 10));
     }
 
     string GetWebClient(string url)

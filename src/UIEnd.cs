@@ -98,7 +98,7 @@ public class UIEnd : View
 		videoNum = PlayerPrefs.GetInt("GetVideoNum");
         // When no deadline is stored yet, the fallback value is an old fixed time, so the
         // difference with current game time is negative and the video is available at once.
-        videoTime = long.Parse(PlayerPrefs.GetString("VideoCountDown", 1514736000L.ToString()));
+        videoTime = long.Parse(PlayerPrefs.GetString("VideoCountDown", Consts.initialTime.ToString()));
         imgBtnComment.gameObject.SetActive(false);
 		imgBtnShare.gameObject.SetActive(false);
 		// This resets to 0 on every show and is set back to 1 only when ES_HasVideo reports a

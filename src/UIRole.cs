@@ -207,7 +207,7 @@ public class UIRole : View
             m_listBtn.Add(boxInstance.GetComponent<Button>());
             // Places box i at (i - 5) * gap, so box 5 sits at x = 0. With gap 120 the row runs
             // from -600 to 600.
-            offsetX = -gap * 5;
+            offsetX = -gap * m_centerIndex;
             boxInstance.GetComponent<RectTransform>().anchoredPosition = new Vector2(i * gap + offsetX, 0);
             boxInstance.transform.localScale = new Vector2(scale, scale);
             SetImage(boxInstance.GetComponent<Image>());
