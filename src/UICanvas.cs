@@ -28,21 +28,8 @@ public class UICanvas : View
     {
         if (IsShowEnergyTime)
         {
-            // Splits the remaining seconds into two-digit fields, so 3725 shows as 01:02:05. Hours
-            // of 100 or more have three digits and fall into the one-digit branch.
             long time = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
-            string h = (time / 3600).ToString();
-            string m = (time % 3600 / 60).ToString();
-            string s = (time % 60).ToString();
-
-            string timeInfo = string.Format("{0}{1}:{2}{3}:{4}{5}",
-                h.Length == 2 ? int.Parse(h.Substring(0, 1)) : 0,
-                h.Length == 2 ? int.Parse(h.Substring(1, 1)) : int.Parse(h.Substring(0, 1)),
-                m.Length == 2 ? int.Parse(m.Substring(0, 1)) : 0,
-                m.Length == 2 ? int.Parse(m.Substring(1, 1)) : int.Parse(m.Substring(0, 1)),
-                s.Length == 2 ? int.Parse(s.Substring(0, 1)) : 0,
-                s.Length == 2 ? int.Parse(s.Substring(1, 1)) : int.Parse(s.Substring(0, 1)));
-            txt_energyTime.text = timeInfo;
+            txt_energyTime.text = Saver.TimeCycle(time);
         }
     }
     IEnumerator Fade(int time)

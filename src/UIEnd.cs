@@ -173,13 +173,7 @@ public class UIEnd : View
 		if (Saver.GetDoubleCoinOpen()) {
 			doubleCoins.SetActive(true);
 			var spareTime = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
-			string hours = (spareTime / 3600).ToString();
-			string minute = (spareTime % 3600 / 60).ToString();
-			string second = (spareTime % 60).ToString();
-			
-			// Pads hours, minutes and seconds to two digits, e.g. 3725 seconds shows as 01:02:05.
-			// Hours of three or more digits are shown whole.
-			txt_CountDown.text = string.Format("{0}{1}:{2}{3}:{4}{5}", hours.Length >= 2 ? int.Parse(hours.Substring(0, hours.Length - 1)) : 0, hours.Length >= 2 ? int.Parse(hours.Substring(hours.Length - 1, 1)) : int.Parse(hours.Substring(0, 1)), minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0, minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1)), second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0, second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1)));
+			txt_CountDown.text = Saver.TimeCycle(spareTime);
 		}else{
 			doubleCoins.SetActive(false);
 		}

@@ -59,21 +59,7 @@ public class UIRun: View
             doubleCoins.SetActive(true);
             doubleCoins.SetActive(true);
             long spareTime = Singleton<Game>.Instance.Timer.DoubleCoinsCountDown;
-            // Splits the remaining seconds into h:m:s. For example, 3725 gives 1, 2 and 5.
-            string hour = (spareTime /3600).ToString();
-            string minute = ((spareTime % 3600) / 60).ToString();
-            string second = (spareTime % 60).ToString();
-            // Pads each part to two digits by printing its characters one by one, so 3725 shows as
-            // 01:02:05. Hours of three or more digits are shown whole.
-            string countdown = string.Format("{0}{1}:{2}{3}:{4}{5}"
-                                              , hour.Length >= 2 ? int.Parse(hour.Substring(0, hour.Length - 1)) : 0
-                                              , hour.Length >= 2 ? int.Parse(hour.Substring(hour.Length - 1, 1)) : int.Parse(hour.Substring(0, 1))
-                                              , minute.Length == 2 ? int.Parse(minute.Substring(0, 1)) : 0
-                                              , minute.Length == 2 ? int.Parse(minute.Substring(1, 1)) : int.Parse(minute.Substring(0, 1))
-                                              , second.Length == 2 ? int.Parse(second.Substring(0, 1)) : 0
-                                              , second.Length == 2 ? int.Parse(second.Substring(1, 1)) : int.Parse(second.Substring(0, 1)));
-
-            txt_CountDown.text = countdown;
+            txt_CountDown.text = Saver.TimeCycle(spareTime);
         }else{
             doubleCoins.SetActive(false);
         }
