@@ -162,6 +162,7 @@ public class UIRedeemCode : View {
                         e.resCount = coinNum.ToString();
                         SendEvent("E_TipsAnim", e);
                         Singleton<Utilities>.Instance.UpdateCoin(coinNum);
+                        Saver.SetCoin(Saver.GetCoin() + coinNum);
                         break;
                     case 4:
                         coinNum = 600;

@@ -96,6 +96,7 @@ public class PlatformTests : Play
         Do("call UI Notification.OnClickRedeemCode", "type UI/RedeemCode/input COINS3960", "call UI/RedeemCode UIRedeemCode.OnClickOk");
         Host.Wait(0.2f);
         Assert.Equal(3960, Model.Coin);
+        Assert.Equal(3960, Saver.GetCoin());
         Do("type UI/RedeemCode/input NOSUCHCODE", "call UI/RedeemCode UIRedeemCode.OnClickOk");
         Assert.Contains("兑换码无效", Tips());
         Do("type UI/RedeemCode/input COINS3960", "call UI/RedeemCode UIRedeemCode.OnClickOk");
